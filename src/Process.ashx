@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="Process.ashx.cs" Class="WebApplication4.Process" %>
