@@ -39,13 +39,29 @@ namespace WebApplication4
                     // Fill opens the connection itself if it is closed. Here it is already open,
                     // so it stays open until the using block closes it.
                     adapter.Fill(dt);
+                    ListBox1.DataSource = dt;
+                    ListBox1.DataBind();
                 }
             }
         }
 
         protected void TextBox1_TextChanged(object sender, EventArgs e)
         {
-
+            // Lists the names that contain the text, as Process.ashx matches them with like. An
+            // empty text matches every name.
+            using (SqlConnection conn = new SqlConnection("server=.;DataBase=MyBlog;uid=sa;pwd=YOUR_PASSWORD;"))
+            {
+                dsMatch = new DataSet();
+                conn.Open();
+                SqlCommand cmd = new SqlCommand();
+                cmd.CommandText = "select name from match where name like @name";
+                cmd.Parameters.AddWithValue("@name", "%" + TextBox1.Text + "%");
+                cmd.Connection = conn;
+                SqlDataAdapter adapter = new SqlDataAdapter(cmd);
+                adapter.Fill(dsMatch);
+            }
+            ListBox1.DataSource = dsMatch;
+            ListBox1.DataBind();
         }
     }
 }
