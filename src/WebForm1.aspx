@@ -2,6 +2,7 @@
 <!DOCTYPE html>
 <html>
 <head>
+    <meta charset="utf-8" />
     <title>WebForm1</title>
     <script type="text/javascript">
         // Fills DropDownList1 with the names in the table that Process.ashx returns.

@@ -68,12 +68,13 @@ namespace SqlServerStandIn
                         }
                         else
                         {
+                            // ATTENTION: acknowledged with the DONE_ATTN bit.
                             Done(w, 0x20, 0, 0);
                         }
                         Send(stream, reply.ToArray());
                     }
                 }
-                catch (Exception e) when (e is IOException || e is EndOfStreamException)
+                catch (IOException)
                 {
                 }
             }

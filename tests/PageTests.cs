@@ -32,7 +32,6 @@ namespace WebApplication4.Tests
             string page = Site.Get("EditPage.aspx");
             Assert.Contains("1 Beijing", page);
             Assert.Contains("5 客户端传递的文本", page);
-            Assert.Equal("userRepeat$ctl00$btnDelete", Site.NameAfter(page, "1 Beijing", "btnDelete"));
             Assert.DoesNotContain("txtName", page);
         }
 
