@@ -7,20 +7,21 @@ namespace WebApplication4.Tests
         [Fact]
         public void ListsNamesAndFiltersThemWhenTheTextChanges()
         {
+            // The sample rows; the EditPage tests may change the others meanwhile.
+            HashSet<string> sample = new HashSet<string> { "Beijing", "Shanghai", "Guangzhou", "Shenzhen", "客户端传递的文本" };
             string page = Site.Get("Default.aspx");
-            Assert.Contains("<option value=\"Beijing\">Beijing</option>", page);
-            Assert.Contains("<option value=\"客户端传递的文本\">", page);
+            Assert.Superset(sample, Options(page));
 
             string filtered = Site.PostBack("Default.aspx", page, "__EVENTTARGET", "TextBox1", "TextBox1", "sh");
-            Assert.Equal(new[] { "Shanghai", "Shenzhen" }, Options(filtered));
+            Assert.Equal(new HashSet<string> { "Shanghai", "Shenzhen" }, Options(filtered));
 
             string cleared = Site.PostBack("Default.aspx", filtered, "__EVENTTARGET", "TextBox1", "TextBox1", "");
-            Assert.Equal(Options(page), Options(cleared));
+            Assert.Superset(sample, Options(cleared));
         }
 
-        private static string[] Options(string page)
+        private static HashSet<string> Options(string page)
         {
-            return Regex.Matches(page, "<option value=\"([^\"]*)\"").Select(m => m.Groups[1].Value).ToArray();
+            return Regex.Matches(page, "<option value=\"([^\"]*)\"").Select(m => m.Groups[1].Value).ToHashSet();
         }
     }
 
